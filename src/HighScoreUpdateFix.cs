@@ -11,6 +11,7 @@ public class HighScoreUpdateFix : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
+		NoGameCenter.sInstance.HandleAuthenticated += OnAuthenticated;
 		mIsFixedStat = GetComponent<NoStatBool>();
 		if (mIsFixedStat.value)
 		{
@@ -21,6 +22,7 @@ public class HighScoreUpdateFix : MonoBehaviour
 	
 	private void OnDestroy()
 	{
+		NoGameCenter.sInstance.HandleAuthenticated -= OnAuthenticated;
 	}
 	
 	private void OnAuthenticated()

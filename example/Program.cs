@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// The start: plays the engine's host. Loads the splash screen, then runs the commands read from
+/// standard input, one a line ("#" starts a comment), and prints each scene it loads:
+/// wait SECONDS, tilt X, tap NAME, swipe left|right, show, debug.
+/// PlayerPrefs live in --prefs FILE (PlayerPrefs.txt by default), saved when the input ends.
+/// </summary>
+public static class Program
+{
+	private const float kFrameTime = 1f / 30f;
+
+	private static int sLevelCount;
+
+	public static void Main(string[] inArgs)
+	{
+		string prefs = "PlayerPrefs.txt";
+		for (int i = 0; i + 1 < inArgs.Length; ++i)
+		{
+			if (inArgs[i] == "--prefs")
+			{
+				prefs = inArgs[i + 1];
+			}
+		}
+
+		EngineHost.SetPrefsFile(prefs);
+		Scenes.Register();
+		EngineHost.LoadLevel("Splash");
+		PrintScenes(Console.Out);
+
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			RunCommand(line, Console.Out);
+		}
+		EngineHost.SavePrefs();
+	}
+
+	public static void RunCommand(string inLine, TextWriter inOut)
+	{
+		int comment = inLine.IndexOf('#');
+		string[] words = (comment < 0 ? inLine : inLine.Substring(0, comment)).Trim().Split(new char[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0)
+		{
+			return;
+		}
+
+		string arg = words.Length > 1 ? words[1].Trim() : string.Empty;
+		inOut.WriteLine("> " + words[0] + " " + arg);
+		switch (words[0])
+		{
+		case "wait":
+			for (float time = Number(arg); time > kFrameTime * 0.5f; time -= kFrameTime)
+			{
+				EngineHost.RunFrame(kFrameTime);
+				PrintScenes(inOut);
+			}
+			break;
+		case "tilt":
+			EngineHost.SetTilt(Number(arg));
+			break;
+		case "tap":
+			Tap(arg, inOut);
+			break;
+		case "swipe":
+			float from = arg == "left" ? 0.8f : 0.2f;
+			EngineHost.Drag(new Vector3(Screen.width * from, Screen.height * 0.5f, 0), new Vector3(Screen.width * (1 - from), Screen.height * 0.5f, 0));
+			PrintScenes(inOut);
+			break;
+		case "show":
+			Show(inOut);
+			break;
+		case "debug":
+			Config.sIsDebugMenuOn = true;
+			break;
+		default:
+			inOut.WriteLine("unknown command: " + words[0]);
+			break;
+		}
+	}
+
+	private static float Number(string inText)
+	{
+		return float.Parse(inText, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>
+	/// An object on screen, as Unity taps it; else the debug HUD's button of that label.
+	/// </summary>
+	private static void Tap(string inName, TextWriter inOut)
+	{
+		if (EngineHost.Tap(inName))
+		{
+			return;
+		}
+		if (!EngineHost.guiLabels.Contains(inName))
+		{
+			inOut.WriteLine("nothing to tap: " + inName);
+			return;
+		}
+		EngineHost.ClickLabel(inName);
+		EngineHost.RunFrame(kFrameTime);
+		PrintScenes(inOut);
+	}
+
+	private static void PrintScenes(TextWriter inOut)
+	{
+		List<string> levels = EngineHost.loadedLevels;
+		if (levels.Count < sLevelCount)
+		{
+			sLevelCount = 0;
+		}
+		for (; sLevelCount < levels.Count; ++sLevelCount)
+		{
+			inOut.WriteLine("[scene " + levels[sLevelCount] + "]");
+		}
+	}
+
+	/// <summary>
+	/// The loaded scenes, each text and sprite on screen, the debug HUD's labels and the meshes
+	/// drawn in the last frame.
+	/// </summary>
+	private static void Show(TextWriter inOut)
+	{
+		List<string> levels = EngineHost.loadedLevels;
+		int first = Mathf.Max(0, levels.LastIndexOf(EngineHost.loadedLevel));
+		inOut.WriteLine("scenes: " + string.Join(", ", levels.GetRange(first, levels.Count - first)));
+		foreach (tk2dTextMesh text in UnityEngine.Object.FindObjectsOfType(typeof(tk2dTextMesh)) as tk2dTextMesh[])
+		{
+			if (text.shownText != string.Empty && IsOnScreen(text))
+			{
+				inOut.WriteLine(PathOf(text.transform) + ": " + text.shownText);
+			}
+		}
+		foreach (tk2dSprite sprite in UnityEngine.Object.FindObjectsOfType(typeof(tk2dSprite)) as tk2dSprite[])
+		{
+			if (IsOnScreen(sprite))
+			{
+				inOut.WriteLine(PathOf(sprite.transform) + ": " + sprite.mSpriteNames[Mathf.Clamp(sprite.spriteId, 0, sprite.mSpriteNames.Length - 1)]);
+			}
+		}
+		Surfboard surfboard = UnityEngine.Object.FindObjectOfType(typeof(Surfboard)) as Surfboard;
+		if (surfboard != null)
+		{
+			inOut.WriteLine("surfer @ " + surfboard.transform.position);
+		}
+		if (EngineHost.guiLabels.Count > 0)
+		{
+			inOut.WriteLine("hud: " + string.Join(" | ", EngineHost.guiLabels));
+		}
+		foreach (string draw in EngineHost.draws)
+		{
+			inOut.WriteLine("drawn: " + draw);
+		}
+	}
+
+	private static bool IsOnScreen(Component inComponent)
+	{
+		if (!inComponent.renderer.enabled)
+		{
+			return false;
+		}
+		foreach (Camera camera in UnityEngine.Object.FindObjectsOfType(typeof(Camera)) as Camera[])
+		{
+			Vector3 view = camera.WorldToViewportPoint(inComponent.transform.position);
+			if (camera.orthographic && view.x >= 0 && view.x <= 1 && view.y >= 0 && view.y <= 1)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	private static string PathOf(Transform inTransform)
+	{
+		return inTransform.parent == null ? "/" + inTransform.name : PathOf(inTransform.parent) + "/" + inTransform.name;
+	}
+}

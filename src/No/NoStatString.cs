@@ -1,0 +1,6 @@
+/// <summary>
+/// A saved text.
+/// </summary>
+public class NoStatString : NoStat<string>
+{
+}
