@@ -9,6 +9,11 @@ public static class InGameScene
 	public static void Build()
 	{
 		SceneKit.Sounds();
+		// The wave's GUI camera shows this scene; loaded on its own, it brings one.
+		if (Camera.main == null)
+		{
+			SceneKit.GuiCamera();
+		}
 
 		Transform stats = SceneKit.Node("StatsInGame", null, 0, 0).transform;
 		SceneKit.StatInt(stats, "HighScore", 0);

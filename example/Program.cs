@@ -14,8 +14,6 @@ public static class Program
 {
 	private const float kFrameTime = 1f / 30f;
 
-	private static int sLevelCount;
-
 	public static void Main(string[] inArgs)
 	{
 		string prefs = "PlayerPrefs.txt";
@@ -30,7 +28,7 @@ public static class Program
 		EngineHost.SetPrefsFile(prefs);
 		Scenes.Register();
 		EngineHost.LoadLevel("Splash");
-		PrintScenes(Console.Out);
+		PrintScenes(Console.Out, 0);
 
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -43,21 +41,23 @@ public static class Program
 	public static void RunCommand(string inLine, TextWriter inOut)
 	{
 		int comment = inLine.IndexOf('#');
-		string[] words = (comment < 0 ? inLine : inLine.Substring(0, comment)).Trim().Split(new char[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		string command = (comment < 0 ? inLine : inLine.Substring(0, comment)).Trim();
+		string[] words = command.Split(new char[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 		{
 			return;
 		}
 
 		string arg = words.Length > 1 ? words[1].Trim() : string.Empty;
-		inOut.WriteLine("> " + words[0] + " " + arg);
+		int seen = EngineHost.loadedLevels.Count;
+		inOut.WriteLine("> " + command);
 		switch (words[0])
 		{
 		case "wait":
 			for (float time = Number(arg); time > kFrameTime * 0.5f; time -= kFrameTime)
 			{
 				EngineHost.RunFrame(kFrameTime);
-				PrintScenes(inOut);
+				seen = PrintScenes(inOut, seen);
 			}
 			break;
 		case "tilt":
@@ -69,7 +69,6 @@ public static class Program
 		case "swipe":
 			float from = arg == "left" ? 0.8f : 0.2f;
 			EngineHost.Drag(new Vector3(Screen.width * from, Screen.height * 0.5f, 0), new Vector3(Screen.width * (1 - from), Screen.height * 0.5f, 0));
-			PrintScenes(inOut);
 			break;
 		case "show":
 			Show(inOut);
@@ -81,6 +80,7 @@ public static class Program
 			inOut.WriteLine("unknown command: " + words[0]);
 			break;
 		}
+		PrintScenes(inOut, seen);
 	}
 
 	private static float Number(string inText)
@@ -104,20 +104,18 @@ public static class Program
 		}
 		EngineHost.ClickLabel(inName);
 		EngineHost.RunFrame(kFrameTime);
-		PrintScenes(inOut);
 	}
 
-	private static void PrintScenes(TextWriter inOut)
+	/// <summary>
+	/// Prints the scenes loaded since the first inSeen; gives the count printed up to.
+	/// </summary>
+	private static int PrintScenes(TextWriter inOut, int inSeen)
 	{
-		List<string> levels = EngineHost.loadedLevels;
-		if (levels.Count < sLevelCount)
+		for (; inSeen < EngineHost.loadedLevels.Count; ++inSeen)
 		{
-			sLevelCount = 0;
+			inOut.WriteLine("[scene " + EngineHost.loadedLevels[inSeen] + "]");
 		}
-		for (; sLevelCount < levels.Count; ++sLevelCount)
-		{
-			inOut.WriteLine("[scene " + levels[sLevelCount] + "]");
-		}
+		return inSeen;
 	}
 
 	/// <summary>

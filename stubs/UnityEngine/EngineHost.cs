@@ -245,7 +245,7 @@ namespace UnityEngine
 		private static void Load(PendingLoad inLoad)
 		{
 			Action builder;
-			if (!sScenes.TryGetValue(inLoad.mName, out builder))
+			if (inLoad.mName == null || !sScenes.TryGetValue(inLoad.mName, out builder))
 			{
 				Debug.LogError("Level '" + inLoad.mName + "' couldn't be loaded: it is not registered");
 				return;
