@@ -29,6 +29,7 @@ public static class Program
 		Scenes.Register();
 		EngineHost.LoadLevel("Splash");
 		PrintScenes(Console.Out, 0);
+		EngineHost.RunFrame(kFrameTime);
 
 		string line;
 		while ((line = Console.ReadLine()) != null)
