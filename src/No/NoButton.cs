@@ -40,7 +40,7 @@ public class NoButton : MonoBehaviour
 		mMode = inMode;
 		Transform up = transform.FindChild("Up");
 		if (up != null)
-			SetRenderers(up, inMode != DisplayMode.kOff);
+			NoUtil.SetRenderers(up, inMode != DisplayMode.kOff);
 		if (HandleModeChanged != null)
 			HandleModeChanged(inMode);
 	}
@@ -61,13 +61,5 @@ public class NoButton : MonoBehaviour
 	{
 		if (HandleButtonTriggered != null)
 			HandleButtonTriggered();
-	}
-
-	private static void SetRenderers(Transform inTransform, bool inIsOn)
-	{
-		if (inTransform.renderer != null)
-			inTransform.renderer.enabled = inIsOn;
-		for (int i = 0; i < inTransform.childCount; i++)
-			SetRenderers(inTransform.GetChild(i), inIsOn);
 	}
 }

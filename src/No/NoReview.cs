@@ -28,7 +28,7 @@ public class NoReview : MonoBehaviour
 		PlayerPrefs.SetInt(kLaunchesKey, launches);
 
 		bool isShown = launches == mLaunchesBeforeReview;
-		SetRenderers(transform, isShown);
+		NoUtil.SetRenderers(transform, isShown);
 		if (isShown && HandleShowReview != null)
 			HandleShowReview();
 	}
@@ -41,16 +41,8 @@ public class NoReview : MonoBehaviour
 
 	private void Close()
 	{
-		SetRenderers(transform, false);
+		NoUtil.SetRenderers(transform, false);
 		if (HandleHideReview != null)
 			HandleHideReview();
-	}
-
-	private static void SetRenderers(Transform inTransform, bool inIsOn)
-	{
-		if (inTransform.renderer != null)
-			inTransform.renderer.enabled = inIsOn;
-		for (int i = 0; i < inTransform.childCount; i++)
-			SetRenderers(inTransform.GetChild(i), inIsOn);
 	}
 }

@@ -21,4 +21,19 @@ public static class NoUtil
 
 		return Color.Lerp(inColors[i], inColors[i + 1], pos - i);
 	}
+
+	/// <summary>
+	/// Turns the renderers of inTransform and all its children on or off.
+	/// </summary>
+	public static void SetRenderers(Transform inTransform, bool inIsOn)
+	{
+		if (inTransform.renderer != null)
+		{
+			inTransform.renderer.enabled = inIsOn;
+		}
+		for (int i = 0; i < inTransform.childCount; i++)
+		{
+			SetRenderers(inTransform.GetChild(i), inIsOn);
+		}
+	}
 }
