@@ -4,11 +4,6 @@ namespace UnityEngine
 	/// Level loading by name through the host's registered scene builders.
 	public static class Application
 	{
-		public static string loadedLevelName
-		{
-			get { return EngineHost.loadedLevel; }
-		}
-
 		public static bool isLoadingLevel
 		{
 			get { return EngineHost.sPendingLoads.Count > 0; }

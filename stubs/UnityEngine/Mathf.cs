@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	/// <summary>Float versions of the System.Math helpers, plus Unity's Lerp (clamped), Clamp and Repeat.</summary>
+	/// <summary>Float versions of the System.Math helpers, plus Unity's Lerp (clamped) and Clamp.</summary>
 	public static class Mathf
 	{
 		public const float PI = 3.14159274f;
@@ -18,9 +18,7 @@ namespace UnityEngine
 		public static int Min(int inA, int inB) { return inA < inB ? inA : inB; }
 		public static float Max(float inA, float inB) { return inA > inB ? inA : inB; }
 		public static int Max(int inA, int inB) { return inA > inB ? inA : inB; }
-		public static float Sign(float inF) { return inF >= 0f ? 1f : -1f; }
 		public static float Floor(float inF) { return (float)Math.Floor(inF); }
-		public static int FloorToInt(float inF) { return (int)Math.Floor(inF); }
 		public static float Round(float inF) { return (float)Math.Round(inF); }
 
 		public static float Clamp(float inValue, float inMin, float inMax) { return inValue < inMin ? inMin : (inValue > inMax ? inMax : inValue); }
@@ -29,13 +27,5 @@ namespace UnityEngine
 
 		/// <summary>From inA to inB; inT is clamped to 0..1.</summary>
 		public static float Lerp(float inA, float inB, float inT) { return inA + (inB - inA) * Clamp01(inT); }
-
-		/// <summary>inT wrapped into 0..inLength.</summary>
-		public static float Repeat(float inT, float inLength) { return inT - Floor(inT / inLength) * inLength; }
-
-		public static bool Approximately(float inA, float inB)
-		{
-			return Abs(inB - inA) < Max(1E-06f * Max(Abs(inA), Abs(inB)), 1.121039E-44f);
-		}
 	}
 }
