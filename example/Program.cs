@@ -6,8 +6,8 @@ using UnityEngine;
 
 /// <summary>
 /// The start: plays the engine's host. Loads the splash screen, then runs the commands read from
-/// standard input, one a line ("#" starts a comment), and prints each scene it loads:
-/// wait SECONDS, tilt X, tap NAME, swipe left|right, show, debug.
+/// standard input, one a line ("#" starts a comment; a missing or bad number is reported), while
+/// the host prints each scene it loads: wait SECONDS, tilt X, tap NAME, swipe left|right, show, debug.
 /// PlayerPrefs live in --prefs FILE (PlayerPrefs.txt by default), saved when the input ends.
 /// </summary>
 public static class Program
@@ -28,7 +28,6 @@ public static class Program
 		EngineHost.SetPrefsFile(prefs);
 		Scenes.Register();
 		EngineHost.LoadLevel("Splash");
-		PrintScenes(Console.Out, 0);
 		EngineHost.RunFrame(kFrameTime);
 
 		string line;
@@ -50,19 +49,23 @@ public static class Program
 		}
 
 		string arg = words.Length > 1 ? words[1].Trim() : string.Empty;
-		int seen = EngineHost.loadedLevels.Count;
+		float number = 0;
 		inOut.WriteLine("> " + command);
+		if ((words[0] == "wait" || words[0] == "tilt") && !float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+		{
+			inOut.WriteLine("not a number: " + arg);
+			return;
+		}
 		switch (words[0])
 		{
 		case "wait":
-			for (float time = Number(arg); time > kFrameTime * 0.5f; time -= kFrameTime)
+			for (float time = number; time > kFrameTime * 0.5f; time -= kFrameTime)
 			{
 				EngineHost.RunFrame(kFrameTime);
-				seen = PrintScenes(inOut, seen);
 			}
 			break;
 		case "tilt":
-			EngineHost.SetTilt(Number(arg));
+			EngineHost.SetTilt(number);
 			break;
 		case "tap":
 			Tap(arg, inOut);
@@ -81,12 +84,6 @@ public static class Program
 			inOut.WriteLine("unknown command: " + words[0]);
 			break;
 		}
-		PrintScenes(inOut, seen);
-	}
-
-	private static float Number(string inText)
-	{
-		return float.Parse(inText, CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>
@@ -108,20 +105,8 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Prints the scenes loaded since the first inSeen; gives the count printed up to.
-	/// </summary>
-	private static int PrintScenes(TextWriter inOut, int inSeen)
-	{
-		for (; inSeen < EngineHost.loadedLevels.Count; ++inSeen)
-		{
-			inOut.WriteLine("[scene " + EngineHost.loadedLevels[inSeen] + "]");
-		}
-		return inSeen;
-	}
-
-	/// <summary>
-	/// The loaded scenes, each text and sprite on screen, the debug HUD's labels and the meshes
-	/// drawn in the last frame.
+	/// The loaded scenes, each text and sprite on screen, the high lines and the other meshes shown,
+	/// the debug HUD's labels and the meshes drawn in the last frame.
 	/// </summary>
 	private static void Show(TextWriter inOut)
 	{
@@ -146,6 +131,21 @@ public static class Program
 		if (surfboard != null)
 		{
 			inOut.WriteLine("surfer @ " + surfboard.transform.position);
+		}
+		foreach (LineRenderer line in UnityEngine.Object.FindObjectsOfType(typeof(LineRenderer)) as LineRenderer[])
+		{
+			if (line.enabled)
+			{
+				inOut.WriteLine("line: " + PathOf(line.transform) + " @ " + line.transform.position);
+			}
+		}
+		foreach (MeshRenderer mesh in UnityEngine.Object.FindObjectsOfType(typeof(MeshRenderer)) as MeshRenderer[])
+		{
+			if (mesh.enabled && mesh.GetComponent<tk2dSprite>() == null && mesh.GetComponent<tk2dTextMesh>() == null)
+			{
+				Vector2 offset = mesh.sharedMaterial == null ? Vector2.zero : mesh.sharedMaterial.mainTextureOffset;
+				inOut.WriteLine("mesh: " + PathOf(mesh.transform) + " @ " + mesh.transform.position + " rot " + mesh.transform.eulerAngles + " uv " + offset);
+			}
 		}
 		if (EngineHost.guiLabels.Count > 0)
 		{

@@ -242,6 +242,7 @@ namespace UnityEngine
 			return false;
 		}
 
+		/// Builds the scene, then runs Awake and Start on its scripts, as Unity does before it draws the scene's first frame.
 		private static void Load(PendingLoad inLoad)
 		{
 			Action builder;
@@ -262,6 +263,7 @@ namespace UnityEngine
 				loadedLevel = inLoad.mName;
 			}
 			loadedLevels.Add(inLoad.mName);
+			Console.WriteLine("[scene " + inLoad.mName + "]");
 			sIsBuilding = true;
 			try
 			{
@@ -272,6 +274,7 @@ namespace UnityEngine
 				sIsBuilding = false;
 			}
 			Awaken(sComponents.ToArray());
+			StartPending();
 		}
 
 		private static void FixedStep()
