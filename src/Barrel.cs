@@ -180,6 +180,7 @@ public class Barrel : MonoBehaviour
         mLinePoint.TranslateAlongLine(mLinePoint.line.distance);
 		mBarrelSplashTransform.GetComponent<ParticleSystem>().Play ();
 		mIsPlayingSound = true;
+		StopAllCoroutines();
 		StartCoroutine(PlaySplashSound());
     }
     

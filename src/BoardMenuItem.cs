@@ -23,6 +23,7 @@ public class BoardMenuItem : MonoBehaviour
 	private NoStatInt mPowerTurnStarStat = null;
 	private NoStatInt mFreeStarStat = null;
 	private NoStatInt mBarrelStarStat = null;
+	private NoStatInt mPriceStat = null;
 	private NoDynamicTextMesh mPriceText = null;
 	private tk2dTextMesh mTitleText = null;
 	private tk2dTextMesh mButtonText = null;
@@ -114,10 +115,10 @@ public class BoardMenuItem : MonoBehaviour
 		mIsUnlocked = NoStatBool.Find(mKey + "IsUnlocked");
 		mIsSelected = NoStatBool.Find(mKey + "IsSelected");
 		
-		NoStatInt priceStat = NoStatInt.Find(mKey + "Price");
+		mPriceStat = NoStatInt.Find(mKey + "Price");
 		// mPrice stays 0 until this handler fires, so a board whose price never changes counts as
 		// free.
-		priceStat.HandleStatChanged += OnPriceChanged;
+		mPriceStat.HandleStatChanged += OnPriceChanged;
 		
 		HandleUnlockSelect += OnUnlockSelectButton;
 	}
@@ -146,6 +147,11 @@ public class BoardMenuItem : MonoBehaviour
 	void OnDestroy()
 	{
 		HandleUnlockSelect -= OnUnlockSelectButton;
+		mStabilityStarStat.HandleStatChanged -= OnStatChanged;
+		mPowerTurnStarStat.HandleStatChanged -= OnStatChanged;
+		mFreeStarStat.HandleStatChanged -= OnStatChanged;
+		mBarrelStarStat.HandleStatChanged -= OnStatChanged;
+		mPriceStat.HandleStatChanged -= OnPriceChanged;
 	}
 	
 	void OnStatChanged(int inInt)

@@ -106,6 +106,7 @@ public class SplashBonus : MonoBehaviour
 			mTextMesh.SetText (inPoints.ToString ());
 		}
 		
+		StopAllCoroutines ();
 		StartCoroutine (AliveUpdate ());
 	}
 	

@@ -182,7 +182,8 @@ public class Surfboard : MonoBehaviour
 		float wantDis = mPlayer.goalDistance - mPlayer.distance;
 		float wantPer = Mathf.Clamp(wantDis / inSeconds, -1.0f, 1.0f);;
 		
-		mNormal = -mPlayer.normal;
+		if(Config.sInstance.mDir == Config.Dir.kRight) mNormal = -mPlayer.normal;
+		else mNormal = mPlayer.normal;
 		
 		// Pre-runs the wake for 60 steps so it is already drawn out on the first visible frame.
 		for(int index = 0; index < 60; ++index)
@@ -243,7 +244,7 @@ public class Surfboard : MonoBehaviour
 		mAirTiltZero = mPlayer.tilt;
 		// If take-off tilt is 1 or -1 one of these distances is zero and the division in the air
 		// spin has no finite result.
-		mAirTiltRightDis = 1.0f - Mathf.Abs(mAirTiltZero);
+		mAirTiltRightDis = 1.0f + mAirTiltZero;
 		mAirTiltLeftDis = 1.0f - mAirTiltZero;
 		
 		mState = State.kAir;
@@ -327,7 +328,7 @@ public class Surfboard : MonoBehaviour
 		mLastNormal = Vector3.Lerp(mLastNormal, mNormal, sNormalLerp * Time.deltaTime);
 		mTransform.up = mLastNormal;
 		// Lifts the board along its own up by up to 0.1 units as the rider climbs the line.
-		mTransform.Translate(mTransform.up * (sLineOffset * mPlayer.linePercent));
+		mTransform.Translate(mTransform.up * (sLineOffset * mPlayer.linePercent), Space.World);
 		
 		Vector3 pitchRot = mPitch.localEulerAngles;
 		Vector3 yawRot = mYaw.localEulerAngles;

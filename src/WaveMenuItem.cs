@@ -17,6 +17,7 @@ public class WaveMenuItem : MonoBehaviour
     private NoStatBool mIsUnlocked;
     private NoStatBool mIsSelected;
     private NoStatInt mCoins;
+    private NoStatInt mPriceStat;
     
     private NoDynamicTextMesh mPriceText;
     private tk2dTextMesh mTitleText;
@@ -42,9 +43,9 @@ public class WaveMenuItem : MonoBehaviour
         mIsUnlocked = NoStatBool.Find(mKey + "IsUnlocked");
         mIsSelected = NoStatBool.Find(mKey + "IsSelected");
         
-        NoStatInt price = NoStatInt.Find(mKey + "Price");
+        mPriceStat = NoStatInt.Find(mKey + "Price");
         
-        price.HandleStatChanged += OnPriceChanged;
+        mPriceStat.HandleStatChanged += OnPriceChanged;
         
         // This static event is shared by every menu item. OnDestroy unsubscribes so that destroyed
         // items are not called later.
@@ -87,6 +88,7 @@ public class WaveMenuItem : MonoBehaviour
     private void OnDestroy()
     {
         HandleUnlockSelect -= OnUnlockSelectButton;
+        mPriceStat.HandleStatChanged -= OnPriceChanged;
     }
     
     private void OnUnlockSelectButton(string inKey)

@@ -148,8 +148,6 @@ public class WaveRenderer : MonoBehaviour
 		
 		mWaveUvInfos = wave_uv_infos.ToArray();
 		
-		verts[0] = new Vector3(0f, 5f, 0f);
-		
 		mPlane.mesh.vertices = verts;
 		
 		// set uvs
@@ -371,9 +369,27 @@ public class WaveRenderer : MonoBehaviour
 				}
 				
 				mWaveUVs[index] = uv;
+				
+				// Split meshes take the rows they were built from; both hold the split row.
+				if(!mIsSingleMesh && row <= mWaveSplitRowIndex)
+				{
+					mWaveUVsFar[NoPlane.GetVertIndex(col, row, mWaveSplitRowIndex + 1)] = uv;
+				}
+				if(!mIsSingleMesh && row >= mWaveSplitRowIndex)
+				{
+					mWaveUVsNear[NoPlane.GetVertIndex(col, row - mWaveSplitRowIndex, kRowCount - mWaveSplitRowIndex)] = uv;
+				}
 			}
 		}
 		
-		mWaveMesh.uv = mWaveUVs;
+		if(mIsSingleMesh)
+		{
+			mWaveMesh.uv = mWaveUVs;
+		}
+		else
+		{
+			mWaveMeshFar.uv = mWaveUVsFar;
+			mWaveMeshNear.uv = mWaveUVsNear;
+		}
 	}
 }

@@ -178,6 +178,32 @@ public class BonusTests : GameTest
 		Assert.False(goal.enabled);
 	}
 
+	[Fact]
+	public void AirSpinsTheBoardAtMostOneTurnASecondFromTheTiltHeldAtTakeOff()
+	{
+		Surfing surfing = Round();
+		AirGui air = surfing.GetComponent<AirGui>();
+		Surfboard board = UnityEngine.Object.FindObjectOfType(typeof(Surfboard)) as Surfboard;
+		EngineHost.SetTilt(-0.08f);
+		Wait(2);
+		Assert.InRange(surfing.player.tilt, 0.4f, 0.6f);
+		// Taken off leaning one way, the tilt swings to the other side in the air.
+		Pickup(SurfingPickupInfo.Type.kAir);
+		EngineHost.SetTilt(1);
+		float fastest = 0;
+		float last = board.rotation.y;
+		Assert.True(WaitFor(() =>
+		{
+			if (air.enabled)
+			{
+				fastest = Mathf.Max(fastest, Mathf.Abs(board.rotation.y - last) / Time.deltaTime);
+			}
+			last = board.rotation.y;
+			return !air.enabled;
+		}, 10));
+		Assert.InRange(fastest, 200, 360);
+	}
+
 	/// <summary>
 	/// Runs inStart, then plays until inIsDone holds for the pickups the wave has put on the cross
 	/// sections it spawned since ("-" for none).

@@ -112,29 +112,38 @@ public class RoundTests : GameTest
 		Assert.InRange(Vector3.Distance(wake.vertices[0], board.position), 0, 0.6f);
 
 		Mesh wave = Plane("WavePlane");
+		Assert.Equal(Config.sInstance.mMeshCrossLine.firstPoint + Config.sInstance.mMeshLine.firstPoint, wave.vertices[0]);
+		// A renderer split into far and near meshes shifts the same rows in the near one, which
+		// holds the game line.
+		new GameObject("SplitWaveRenderer").AddComponent<WaveRenderer>().mIsSingleMesh = false;
+		Wait(kFrame);
 		float uStep = 1f / 29;
 		Pickup(SurfingPickupInfo.Type.kBarrel);
 		Wait(2);
 		float front = Mathf.Lerp(Config.sInstance.mGameLine.lastPoint.z, Config.sInstance.mGameLine.firstPoint.z, surfing.barrel.percent);
-		Vector3[] verts = wave.vertices;
-		Vector2[] uvs = wave.uv;
-		int covered = 0;
-		int clear = 0;
-		for (int row = 1; row < 50; ++row)
+		foreach (Mesh mesh in new Mesh[] { wave, Plane("WavePlaneNear") })
 		{
-			int i = NoPlane.GetVertIndex(1, row, 50);
-			if (verts[i].z < front - 1)
+			Vector3[] verts = mesh.vertices;
+			Vector2[] uvs = mesh.uv;
+			int rows = verts.Length / 30;
+			int covered = 0;
+			int clear = 0;
+			for (int row = 1; row < rows; ++row)
 			{
-				Assert.Equal(uStep + Config.kWaveUMid, uvs[i].x, 4);
-				covered++;
+				int i = NoPlane.GetVertIndex(1, row, rows);
+				if (verts[i].z < front - 1)
+				{
+					Assert.Equal(uStep + Config.kWaveUMid, uvs[i].x, 4);
+					covered++;
+				}
+				else if (verts[i].z > front + Config.kWaveBarrelFalloffDis + 1)
+				{
+					Assert.Equal(uStep, uvs[i].x, 4);
+					clear++;
+				}
 			}
-			else if (verts[i].z > front + Config.kWaveBarrelFalloffDis + 1)
-			{
-				Assert.Equal(uStep, uvs[i].x, 4);
-				clear++;
-			}
+			Assert.True(covered > 5 && clear > 5);
 		}
-		Assert.True(covered > 5 && clear > 5);
 	}
 
 	[Fact]

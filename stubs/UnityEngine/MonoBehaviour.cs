@@ -22,6 +22,17 @@ namespace UnityEngine
 			return routine;
 		}
 
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine routine in EngineHost.sRoutines)
+			{
+				if (routine.mOwner == this)
+				{
+					routine.mIsDone = true;
+				}
+			}
+		}
+
 		public void Invoke(string inMethodName, float inTime)
 		{
 			EngineHost.sInvokes.Add(new EngineHost.PendingInvoke { mOwner = this, mMethod = inMethodName, mTime = Time.sTime + inTime });

@@ -115,7 +115,12 @@ namespace UnityEngine
 
 		public void Translate(Vector3 inTranslation)
 		{
-			position = position + rotation * inTranslation;
+			Translate(inTranslation, Space.Self);
+		}
+
+		public void Translate(Vector3 inTranslation, Space inRelativeTo)
+		{
+			position = position + (inRelativeTo == Space.World ? inTranslation : rotation * inTranslation);
 		}
 
 		public void Translate(float inX, float inY, float inZ)
